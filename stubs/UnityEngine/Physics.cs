@@ -1,0 +1,45 @@
+// Stand-in for Unity's physics: Collider, SphereCollider, RaycastHit and Physics.SphereCastAll, with
+// real geometry for sphere colliders.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+
+        public float distance { get; internal set; }
+    }
+
+    public static class Physics
+    {
+        /// <summary>
+        /// Sweeps a sphere along the ray with no distance limit. As in Unity, a collider that the
+        /// sphere overlaps at the start is hit at distance 0.
+        /// </summary>
+        public static RaycastHit[] SphereCastAll( Ray ray, float radius )
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach ( SphereCollider sphere in Object.FindObjectsOfType<SphereCollider>() )
+            {
+                Vector3 centre = sphere.transform.position;
+                float along = Mathf.Max( Vector3.Dot( centre - ray.origin, ray.direction ), 0.0f );
+                Vector3 closest = ray.origin + ray.direction * along;
+                if ( ( centre - closest ).magnitude > radius + sphere.radius )
+                    continue;
+                float distance = ( centre - ray.origin ).magnitude <= radius + sphere.radius ? 0.0f : along;
+                hits.Add( new RaycastHit { collider = sphere, distance = distance } );
+            }
+            return hits.ToArray();
+        }
+    }
+}
