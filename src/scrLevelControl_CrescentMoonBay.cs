@@ -74,6 +74,10 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -366,34 +370,50 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unit.name == "Gate" )
+            gateAlive = false;
     }
 
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     public void UnitChanged( Interaction_Patrol unit )
     {
+        getCrownUnit = unit;
+        getCrown = true;
     }
 
     //--
 
     private void SpawnNewUnit()
     {
+        GameObject crew = Instantiate( crews[Random.Range( 0, crews.Length )] );
+
+        enemies.Add( crew.GetComponent<Interaction_Patrol>() );
     }
 
     /// <summary>
