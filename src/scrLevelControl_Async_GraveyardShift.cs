@@ -61,6 +61,11 @@ public class scrLevelControl_Async_GraveyardShift : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
+        timeTillSpawn = timeTillSpawnBase;
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -69,7 +74,20 @@ public class scrLevelControl_Async_GraveyardShift : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
 
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( enemies.Count < maxEnemies && spawnCount < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -87,10 +105,14 @@ public class scrLevelControl_Async_GraveyardShift : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
     
     /// <summary>
@@ -103,18 +125,40 @@ public class scrLevelControl_Async_GraveyardShift : scrLevelControlBase
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     //--
 
     private void SpawnNewUnit()
     {
+        GameObject unit = Instantiate( runners[lastSpawnIndex], runnersRoot.transform );
+        lastSpawnIndex = ( lastSpawnIndex + 1 ) % runners.Length;
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
+        spawnCount++;
     }
     
     /// <summary>

@@ -122,6 +122,11 @@ public class scrLevelControl_Endless_FrozenDead : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
+        timeTillSpawn = timeTillSpawnBase;
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -130,6 +135,20 @@ public class scrLevelControl_Endless_FrozenDead : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( enemies.Count < maxEnemies && spawnCount < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -146,20 +165,41 @@ public class scrLevelControl_Endless_FrozenDead : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     /// <summary>
@@ -167,6 +207,7 @@ public class scrLevelControl_Endless_FrozenDead : scrLevelControlBase
     /// </summary>
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     public void UnitChanged( Interaction_Patrol unit )
@@ -177,6 +218,11 @@ public class scrLevelControl_Endless_FrozenDead : scrLevelControlBase
 
     private void SpawnNewUnit()
     {
+        GameObject unit = Instantiate( runners[lastSpawnIndex], runnersRoot.transform );
+        lastSpawnIndex = ( lastSpawnIndex + 1 ) % runners.Length;
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
+        spawnCount++;
     }
 
     private void SpawnWitch()

@@ -100,6 +100,11 @@ public class scrLevelControl_Multiplayer_KotH_01 : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
+        timeTillSpawn = timeTillSpawnBase;
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -108,6 +113,20 @@ public class scrLevelControl_Multiplayer_KotH_01 : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( enemies.Count < maxEnemies && spawnCount < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //---
@@ -130,20 +149,41 @@ public class scrLevelControl_Multiplayer_KotH_01 : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     /// <summary>
@@ -151,6 +191,7 @@ public class scrLevelControl_Multiplayer_KotH_01 : scrLevelControlBase
     /// </summary>
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     public void UnitChanged( Interaction_Patrol unit )
@@ -161,6 +202,15 @@ public class scrLevelControl_Multiplayer_KotH_01 : scrLevelControlBase
 
     private void SpawnNewUnit()
     {
+        // Sides take turns: even spawns come from the left, odd ones from the right.
+        GameObject[] pool = ( lastSpawnIndex % 2 == 0 ) ? runnersLeft : runnersRight;
+        GameObject root = ( lastSpawnIndex % 2 == 0 ) ? runnersLeftRoot : runnersRightRoot;
+
+        GameObject unit = Instantiate( pool[( lastSpawnIndex / 2 ) % pool.Length], root.transform );
+        lastSpawnIndex++;
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
+        spawnCount++;
     }
 
     private void SpawnHero()

@@ -64,6 +64,11 @@ public class scrLevelControl_RavineHalfRiver : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
+        timeTillSpawn = timeTillSpawnBase;
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -72,6 +77,20 @@ public class scrLevelControl_RavineHalfRiver : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( enemies.Count < maxEnemies && unitsKilled + enemies.Count < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -88,20 +107,41 @@ public class scrLevelControl_RavineHalfRiver : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     /// <summary>
@@ -109,6 +149,7 @@ public class scrLevelControl_RavineHalfRiver : scrLevelControlBase
     /// </summary>
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     public void UnitChanged( Interaction_Patrol unit )
@@ -119,6 +160,9 @@ public class scrLevelControl_RavineHalfRiver : scrLevelControlBase
 
     private void SpawnNewUnit()
     {
+        GameObject unit = Instantiate( runners[Random.Range( 0, runners.Length )] );
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
     }
 
     /// <summary>

@@ -68,6 +68,11 @@ public class scrLevelControl_Samurai_FirstContact : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
+        timeTillSpawn = timeTillSpawnBase;
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -76,6 +81,20 @@ public class scrLevelControl_Samurai_FirstContact : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( enemies.Count < maxEnemies && spawnCount < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -92,20 +111,41 @@ public class scrLevelControl_Samurai_FirstContact : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     /// <summary>
@@ -113,6 +153,7 @@ public class scrLevelControl_Samurai_FirstContact : scrLevelControlBase
     /// </summary>
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     public void UnitChanged( Interaction_Patrol unit )
@@ -123,6 +164,12 @@ public class scrLevelControl_Samurai_FirstContact : scrLevelControlBase
 
     private void SpawnNewUnit()
     {
+        GameObject[] pool = ( spawnCount % 2 == 0 ) ? runners : runnersb;
+
+        GameObject unit = Instantiate( pool[Random.Range( 0, pool.Length )], runnersRoot.transform );
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
+        spawnCount++;
     }
 
     /// <summary>
