@@ -178,6 +178,7 @@ public class LevelScene
         else
         {
             Console.WriteLine( unit.name + " sinks" );
+            this.spawned.Remove( unit );
             this.level.BoatDied( unit as scrBoatWakeFake );
             Object.Destroy( unit.gameObject );
         }

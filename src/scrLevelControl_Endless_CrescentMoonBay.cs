@@ -71,6 +71,7 @@ public class scrLevelControl_Endless_CrescentMoonBay : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
     }
 
     private void Start()
@@ -79,6 +80,20 @@ public class scrLevelControl_Endless_CrescentMoonBay : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( enemies.Count < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -95,20 +110,27 @@ public class scrLevelControl_Endless_CrescentMoonBay : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
     }
 
     /// <summary>
@@ -116,6 +138,7 @@ public class scrLevelControl_Endless_CrescentMoonBay : scrLevelControlBase
     /// </summary>
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     /// <summary>
@@ -129,6 +152,9 @@ public class scrLevelControl_Endless_CrescentMoonBay : scrLevelControlBase
 
     private void SpawnNewUnit()
     {
+        GameObject unit = Instantiate( crews[Random.Range( 0, crews.Length )] );
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
     }
 
     /// <summary>

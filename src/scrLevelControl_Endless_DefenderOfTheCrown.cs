@@ -77,6 +77,7 @@ public class scrLevelControl_Endless_DefenderOfTheCrown : scrLevelControlBase
 
     private void Start()
     {
+        enemies = new List<Interaction_Patrol>();
     }
 
     private void Update()
@@ -100,20 +101,27 @@ public class scrLevelControl_Endless_DefenderOfTheCrown : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
     }
 
     //--

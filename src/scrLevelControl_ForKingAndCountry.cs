@@ -97,10 +97,22 @@ public class scrLevelControl_ForKingAndCountry : scrLevelControlBase
 
     private void Start()
     {
+        enemies = new List<Interaction_Patrol>();
     }
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                SpawnNewUnit();
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //---
@@ -134,20 +146,27 @@ public class scrLevelControl_ForKingAndCountry : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
     }
 
     /// <summary>
@@ -155,12 +174,16 @@ public class scrLevelControl_ForKingAndCountry : scrLevelControlBase
     /// </summary>
     public void UnitRemoved( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
     }
 
     //--
 
     private void SpawnNewUnit()
     {
+        GameObject unit = Instantiate( spawn1[Random.Range( 0, spawn1.Length )] );
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
     }
 
     /// <summary>

@@ -88,6 +88,7 @@ public class scrLevelControl_HawksTalons : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<Interaction_Patrol>();
     }
 
     private void Start()
@@ -96,6 +97,17 @@ public class scrLevelControl_HawksTalons : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                SpawnNewUnit( gameSpeedMod );
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -118,26 +130,36 @@ public class scrLevelControl_HawksTalons : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
     }
 
     //--
 
     private void SpawnNewUnit( float speedModifier )
     {
+        GameObject unit = Instantiate( runners[Random.Range( 0, runners.Length )] );
+
+        enemies.Add( unit.GetComponent<Interaction_Patrol>() );
     }
 
     /// <summary>

@@ -74,6 +74,10 @@ public class scrLevelControl_HelmsKeep : scrLevelControlBase
 
     private void Start()
     {
+        enemies = new List<Interaction_Patrol>();
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Update()
@@ -98,20 +102,41 @@ public class scrLevelControl_HelmsKeep : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
     
     //--
 
     public override void UnitDied( Interaction_Patrol unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     //--

@@ -56,6 +56,11 @@ public class scrLevelControl_RiverSnake : scrLevelControlBase
 
     private void Awake()
     {
+        enemies = new List<scrBoatWakeFake>();
+        killCount = boats.Length;
+
+        sTK = FindObjectOfType<scrTimeKeeper>();
+        voManager = FindObjectOfType<scrVoiceOverManager>();
     }
 
     private void Start()
@@ -64,6 +69,20 @@ public class scrLevelControl_RiverSnake : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && gameStarted )
+        {
+            timeTickSpawn += Time.deltaTime;
+
+            if ( timeTickSpawn > timeTillSpawn )
+            {
+                if ( unitsKilled + enemies.Count < killCount )
+                {
+                    SpawnNewUnit();
+                }
+
+                timeTickSpawn = 0.0f;
+            }
+        }
     }
 
     //---
@@ -82,26 +101,51 @@ public class scrLevelControl_RiverSnake : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.CommenceGame();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
     }
 
     //--
 
     public override void BoatDied( scrBoatWakeFake unit )
     {
+        enemies.Remove( unit );
+        unitsKilled++;
+
+        if ( unitsKilled >= killCount && cannotWin == false && hasFinished == false )
+        {
+            hasFinished = true;
+
+            voManager.DidWin();
+
+            scrFlowControl.instance.LevelWin( Mathf.Max( Mathf.CeilToInt( sTK.GetTimeLeft() ) * 2, 0 ),
+                scrMatchStats.instance,
+                sTK.played,
+                "null",
+                tStar,
+                aStar );
+        }
     }
 
     //--
 
     private void SpawnNewUnit()
     {
+        // Boats launch in order: those sunk and those afloat are the ones already launched.
+        GameObject boat = Instantiate( boats[unitsKilled + enemies.Count] );
+
+        enemies.Add( boat.GetComponent<scrBoatWakeFake>() );
     }
 
     /// <summary>

@@ -43,6 +43,18 @@ public class scrLevelControl_Runners : scrLevelControlBase
 
     private void Update()
     {
+        if ( levelRunning && currRunnerInteraction != null )
+        {
+            if ( currRunnerInteraction.health <= 0 )
+            {
+                runnersKilled++;
+
+                this.DetachRunner();
+
+                if ( runnersKilled < killCount )
+                    this.StartCoroutine( this.DoSpawnNewRunnerDelayed( 1.0f ) );
+            }
+        }
     }
 
     //--------------------------------------------------------------------------
@@ -53,30 +65,49 @@ public class scrLevelControl_Runners : scrLevelControlBase
 
     public override void StartControl()
     {
+        this.DoStartControl();
     }
 
     private void DoStartControl()
     {
+        levelRunning = true;
+
+        this.SpawnNewRunner();
     }
 
     public override void EndControl()
     {
+        levelRunning = false;
+
+        this.DestroyRunner();
     }
 
     //--
 
     private void DestroyRunner()
     {
+        if ( currRunnerGo != null )
+            Destroy( currRunnerGo );
+
+        this.DetachRunner();
     }
 
     private void DetachRunner()
     {
+        currRunnerGo = null;
+        currRunnerInteraction = null;
+        currRunnerCrumble = null;
     }
 
     //--
 
     private void SpawnNewRunner()
     {
+        currRunnerGo = Instantiate( runners[Random.Range( 0, runners.Length )] );
+        currRunnerGo.name = runnerName;
+
+        currRunnerInteraction = currRunnerGo.GetComponent<Interaction_Patrol>();
+        currRunnerCrumble = currRunnerGo.GetComponent<scrCrumble3>();
     }
 
     //-----------------------------
