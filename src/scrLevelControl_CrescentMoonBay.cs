@@ -122,8 +122,8 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
                         || getCrownUnit.health <= 0           // No longer alive
                         || getCrownUnit.buildStructure != null ) // Started building something
                     {
-                        // getCrown is always true at this point, so this branch runs whenever the
-                        // carrier has left the carrying state, including on death.
+                        // getCrown is always true at this point, so this branch runs only for a
+                        // carrier still alive: one that dies with the crown brings no return arrow.
                         if ( getCrownUnit.health > 0 || !getCrown )
                         {
                             // Untoggle the Crown Arrow
