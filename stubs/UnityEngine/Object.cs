@@ -69,9 +69,13 @@ namespace UnityEngine
             return original is GameObject ? clone as T : clone.GetComponent( original.GetType() ) as T;
         }
 
+        /// <summary>
+        /// As in Unity, destroying null does nothing.
+        /// </summary>
         public static void Destroy( Object obj, float t = 0.0f )
         {
-            HostLoop.pendingDestroys.Add( ( obj, Time.time + t ) );
+            if ( !ReferenceEquals( obj, null ) )
+                HostLoop.pendingDestroys.Add( ( obj, Time.time + t ) );
         }
 
         public static T FindObjectOfType<T>() where T : Object
