@@ -43,11 +43,6 @@ namespace UnityEngine
             return RuntimeHelpers.GetHashCode( this );
         }
 
-        public override string ToString()
-        {
-            return this.name;
-        }
-
         /// <summary>
         /// Clones a GameObject, or the GameObject of a component, at the original's world position.
         /// </summary>

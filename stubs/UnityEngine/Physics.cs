@@ -16,15 +16,13 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-
-        public float distance { get; internal set; }
     }
 
     public static class Physics
     {
         /// <summary>
         /// Sweeps a sphere along the ray with no distance limit. As in Unity, a collider that the
-        /// sphere overlaps at the start is hit at distance 0.
+        /// sphere overlaps at the start is hit too.
         /// </summary>
         public static RaycastHit[] SphereCastAll( Ray ray, float radius )
         {
@@ -34,10 +32,8 @@ namespace UnityEngine
                 Vector3 centre = sphere.transform.position;
                 float along = Mathf.Max( Vector3.Dot( centre - ray.origin, ray.direction ), 0.0f );
                 Vector3 closest = ray.origin + ray.direction * along;
-                if ( ( centre - closest ).magnitude > radius + sphere.radius )
-                    continue;
-                float distance = ( centre - ray.origin ).magnitude <= radius + sphere.radius ? 0.0f : along;
-                hits.Add( new RaycastHit { collider = sphere, distance = distance } );
+                if ( ( centre - closest ).magnitude <= radius + sphere.radius )
+                    hits.Add( new RaycastHit { collider = sphere } );
             }
             return hits.ToArray();
         }
