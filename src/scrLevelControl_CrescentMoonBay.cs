@@ -188,9 +188,9 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
                     if ( this.arrReturn.visible == true )
                     {
                         Ray ray = new Ray( this.goReturnZone.transform.position, this.goReturnZone.transform.forward );
-                        // Sphere of radius 2 cast along the zone's forward axis with no distance
-                        // limit, so it can catch units well beyond the zone.
-                        RaycastHit[] hits = Physics.SphereCastAll( ray, 2.0f );
+                        // Sphere of radius 2 cast along the zone's forward axis, no further than
+                        // the zone's own size.
+                        RaycastHit[] hits = Physics.SphereCastAll( ray, 2.0f, 2.0f );
 
                         for ( int i = 0; i < hits.Length; i++ )
                         {

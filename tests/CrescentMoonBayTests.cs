@@ -102,4 +102,21 @@ public class CrescentMoonBayTests
         Deliver( scene );
         Assert.Equal( new[] { "Win" }, scene.voiceOver.queuedLines );
     }
+
+    [Fact]
+    public void OnlyUnitsAtTheReturnZoneDeliver()
+    {
+        LevelScene scene = StartedWithGateDown( "killCount=2" );
+        scrLevelControl_CrescentMoonBay level = (scrLevelControl_CrescentMoonBay)scene.level;
+
+        // The crown is dropped away from the zone while a unit stands far out on its forward axis.
+        scene.Take();
+        scene.Run( 0.2f );
+        scene.Live()[1].transform.position = new Vector3( 0.0f, 0.0f, 30.0f );
+        scene.carrier.carriedItem = null;
+        level.UnitChanged( scene.carrier );
+        scene.Run( 0.2f );
+        Assert.Empty( scene.voiceOver.queuedLines );
+
+    }
 }

@@ -21,16 +21,16 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>
-        /// Sweeps a sphere along the ray with no distance limit. As in Unity, a collider that the
+        /// Sweeps a sphere along the ray for up to maxDistance. As in Unity, a collider that the
         /// sphere overlaps at the start is hit too.
         /// </summary>
-        public static RaycastHit[] SphereCastAll( Ray ray, float radius )
+        public static RaycastHit[] SphereCastAll( Ray ray, float radius, float maxDistance )
         {
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach ( SphereCollider sphere in Object.FindObjectsOfType<SphereCollider>() )
             {
                 Vector3 centre = sphere.transform.position;
-                float along = Mathf.Max( Vector3.Dot( centre - ray.origin, ray.direction ), 0.0f );
+                float along = Mathf.Max( System.Math.Min( Vector3.Dot( centre - ray.origin, ray.direction ), maxDistance ), 0.0f );
                 Vector3 closest = ray.origin + ray.direction * along;
                 if ( ( centre - closest ).magnitude <= radius + sphere.radius )
                     hits.Add( new RaycastHit { collider = sphere } );
