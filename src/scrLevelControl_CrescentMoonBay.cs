@@ -280,9 +280,10 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
                                         GameObject.Find( "CurlyQueen" ).transform.forward = move.normalized;
                                     } );
 
-                                    // Hides the return arrow so the win block cannot fire again
-                                    // through this path.
+                                    // Hides the return arrow and stops at this unit, so the win
+                                    // block cannot fire again through this path.
                                     this.arrReturn.visible = false;
+                                    break;
                                 }
                             }
                         }

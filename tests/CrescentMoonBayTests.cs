@@ -104,7 +104,7 @@ public class CrescentMoonBayTests
     }
 
     [Fact]
-    public void OnlyUnitsAtTheReturnZoneDeliver()
+    public void OnlyUnitsAtTheReturnZoneDeliverAndOneDeliveryAFrame()
     {
         LevelScene scene = StartedWithGateDown( "killCount=2" );
         scrLevelControl_CrescentMoonBay level = (scrLevelControl_CrescentMoonBay)scene.level;
@@ -118,5 +118,14 @@ public class CrescentMoonBayTests
         scene.Run( 0.2f );
         Assert.Empty( scene.voiceOver.queuedLines );
 
+        // Two empty-handed units stand at the zone in the frame of the first delivery.
+        scene.Run( 3.5f );
+        scene.Take();
+        scene.Run( 0.2f );
+        scene.Live().Last( u => u != scene.carrier ).transform.position = level.goReturnZone.transform.position;
+        scene.Drop();
+        scene.Run( 2.0f );
+        Assert.Equal( new[] { "Win" }, scene.voiceOver.queuedLines );
+        Assert.False( scene.flowControl.levelWon );
     }
 }
