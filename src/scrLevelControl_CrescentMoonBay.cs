@@ -195,17 +195,17 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
                         for ( int i = 0; i < hits.Length; i++ )
                         {
                             RaycastHit hit = hits[i];
-                            Interaction_Patrol cU = hit.collider.gameObject.GetComponentInParent<Interaction_Patrol>();
+                            Interaction_Patrol unit = hit.collider.gameObject.GetComponentInParent<Interaction_Patrol>();
 
-                            if ( cU )
+                            if ( unit )
                             {
                                 // An empty-handed unit in range counts as a delivery. The crown
                                 // itself is looked up under the return zone.
-                                if ( cU.carriedItem == null )
+                                if ( unit.carriedItem == null )
                                 {
                                     //WIN THE GAME
 
-                                    this.UnitRemoved( cU );
+                                    this.UnitRemoved( unit );
                                     
                                     ////Make crown go away
                                     Interaction_Item crown = this.goReturnZone.GetComponentInChildren<Interaction_Item>();
