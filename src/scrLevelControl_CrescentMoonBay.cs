@@ -94,7 +94,7 @@ public class scrLevelControl_CrescentMoonBay : scrLevelControlBase
         {
             // This assumes every boat has a MovementController_Boat in its children. If one lacks
             // it, the next line throws.
-            MovementController_Boat movCont_Boat = boat.gameObject.GetComponentInChildren<MovementController_Boat>();
+            MovementController_Boat movCont_Boat = boat.GetComponentInChildren<MovementController_Boat>();
             movCont_Boat.doMove = levelRunning;
         }
 

@@ -21,8 +21,6 @@ namespace UnityEngine
 
         public Transform transform { get { return this.GetComponent<Transform>(); } }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get; private set; } = true;
 
         public bool activeInHierarchy
